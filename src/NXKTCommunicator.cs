@@ -98,15 +98,14 @@ namespace settingsapp
                     }
 
                     // The serial reply must start with "00"; the next four hex digits are the
-                    // serial, e.g. "0001F4..." gives 0x01F4 = 500. Digits above 7FFF overflow
-                    // Int16 and fail the connect.
+                    // serial, e.g. "0001F4..." gives 0x01F4 = 500.
                     if (!serial.Substring(0, 2).Equals("00"))
                     {
                         return false;
                     }
 
                     _rawserialstring = serial;
-                    _serialstring = Convert.ToInt16(serial.Substring(2, 4), 16).ToString("d");
+                    _serialstring = Convert.ToUInt16(serial.Substring(2, 4), 16).ToString("d");
                 }
                 else
                 {
@@ -206,7 +205,7 @@ namespace settingsapp
                 // The settings reply is fixed-width hex: 2+4+2+2+2+2+2+2+2+2 = 22 characters. A
                 // shorter reply throws in Substring and the read fails as a whole.
                 dst.keyBeepLength = Convert.ToInt16(data.Substring(0, 2), 16);
-                dst.keyBeepHz = Convert.ToInt16(data.Substring(2, 4), 16);
+                dst.keyBeepHz = Convert.ToUInt16(data.Substring(2, 4), 16);
                 dst.alarmType = Convert.ToInt16(data.Substring(6, 2), 16);
                 dst.alarmDuration = Convert.ToInt16(data.Substring(8, 2), 16);
                 dst.idleTimer = Convert.ToInt16(data.Substring(10, 2), 16);

@@ -30,6 +30,7 @@ namespace settingsapp
             try
             {
                 _port = new STKSerialPort(_comportName, 57600);
+                _port.ReadTimeout = 1000;
                 _port.Open();
 
                 // This short pause after opening comes before the reset pulses begin.
@@ -153,7 +154,7 @@ namespace settingsapp
 
             HexParser parser = new HexParser(hexstream);
 
-            if (parser.DoParse() >= 0)
+            if (parser.DoParse() > 0)
             {
                 bool aborted = false;
 
@@ -203,7 +204,7 @@ namespace settingsapp
 
             HexParser parser = new HexParser(hexstream);
 
-            if (parser.DoParse() >= 0)
+            if (parser.DoParse() > 0)
             {
                 bool matched = true;
 
@@ -590,7 +591,15 @@ namespace settingsapp
                         continue;
 
                     // convert to bytes
-                    byte[] data = StringToByteArray(line.Substring(1));
+                    byte[] data;
+                    try
+                    {
+                        data = StringToByteArray(line.Substring(1));
+                    }
+                    catch
+                    {
+                        return -1;
+                    }
                     // The smallest valid record is count, two address bytes, type and checksum,
                     // which is 5 bytes with no data.
                     if (data.Length < 5)
@@ -635,15 +644,14 @@ namespace settingsapp
                     }
                 }
 
-                // An input with no data records returns 0. The callers treat 0 as success, so an
-                // empty image burns and verifies as true.
+                // An input with no data records returns 0, which the callers treat as a failure.
                 return _inPages.Count;
             }
 
             public static byte[] StringToByteArray(String hex)
             {
                 // This reads two hex digits per byte. An odd-length line makes the last Substring
-                // throw, and a non-hex digit throws FormatException. Neither returns -1.
+                // throw, and a non-hex digit throws FormatException; DoParse returns -1 for both.
                 return Enumerable.Range(0, hex.Length)
                                  .Where(x => x % 2 == 0)
                                  .Select(x => Convert.ToByte(hex.Substring(x, 2), 16))
