@@ -73,8 +73,10 @@ namespace settingsapp
                 }
 
                 // The reply is split at the first ';' into model and version. With no ';' both
-                // stay unset, and the model comparison below throws and is caught as a failed
+                // stay null, and the model comparison below throws and is caught as a failed
                 // connect.
+                _modelstring = null;
+                _versionstring = null;
                 for (var i = 0; i < modelandver.Length; ++i)
                 {
                     if (modelandver[i] == ';')
@@ -348,6 +350,7 @@ namespace settingsapp
             {
                 if (Connect() == false)
                 {
+                    Disconnect();
                     return null;
                 }
             }

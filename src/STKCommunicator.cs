@@ -62,7 +62,11 @@ namespace settingsapp
                 }
 
                 if (!issynced)
+                {
+                    _port.Close();
+                    _port = null;
                     return false;
+                }
             }
             catch
             {
@@ -513,7 +517,9 @@ namespace settingsapp
 
                     // Read the data
                     response = new byte[rxlen];
-                    this.Read(response, 0, rxlen);
+                    int rxread = 0;
+                    while (rxread < rxlen)
+                        rxread += this.Read(response, rxread, rxlen - rxread);
                     rxbuffer.AddRange(response);
 
                     // Read the checksum

@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -127,6 +129,28 @@ namespace settingsapp.Tests
             finally
             {
                 stk.Close();
+            }
+        }
+
+        [Fact]
+        public void FirmwareUpdateGivesUpWhereNothingAnswers()
+        {
+            // A pseudo-terminal that takes what is written to it and never answers
+            string silent = Path.Combine(Path.GetTempPath(), "ttySilent" + Guid.NewGuid().ToString("N"));
+            var info = new ProcessStartInfo("socat", "-u pty,raw,echo=0,wait-slave,link=" + silent + " /dev/null") { UseShellExecute = false };
+            using (var socat = Process.Start(info))
+            {
+                for (int i = 0; i < 50 && !File.Exists(silent); i++)
+                    System.Threading.Thread.Sleep(100);
+
+                var stk = new STKCommunicator(silent);
+                var initiate = Task.Run(() => stk.Initiate());
+                Assert.True(initiate.Wait(TimeSpan.FromSeconds(30)), "Initiate hangs");
+                Assert.False(initiate.Result);
+                // A failed sync leaves no session behind for the next call to reuse
+                Assert.False(stk.Initiate());
+                if (!socat.HasExited)
+                    socat.Kill();
             }
         }
 
