@@ -91,9 +91,8 @@ namespace settingsapp
                 // Note that this is only valid for the NX-KT-01
                 if (_modelstring.Equals("NXKT01"))
                 {
-                    var serial = null as string;
                     char[] cmdarray = { 'R', 'N' };
-                    serial = _DoCommand(cmdarray);
+                    var serial = _DoCommand(cmdarray);
                     if (serial == null)
                     {
                         return false;
@@ -184,8 +183,8 @@ namespace settingsapp
                 alarmDuration = 0;
                 idleTimer = 0;
                 idleType = 0;
-                flags0 = (Flags0)0;
-                transitionType = (TransitionType)0;
+                flags0 = 0;
+                transitionType = 0;
                 shuffle_mode_0 = 0;
                 shuffle_mode_1 = 0;
                 presets = new PresetTime[3];
