@@ -315,7 +315,7 @@ namespace settingsapp
                 if (response == null)
                     return -1;
 
-                return (int)response[1];
+                return response[1];
             }
 
             public bool DoMessage_EnterProgMode()
@@ -455,13 +455,13 @@ namespace settingsapp
 
                 // Form the message
                 var buffer = new List<byte>();
-                buffer.Add((byte)0x1B);
+                buffer.Add(0x1B);
                 // The sequence number is incremented before it is used, so the first message
                 // carries 1. As a byte it wraps from 255 to 0.
                 buffer.Add(++_seqnum);
                 buffer.Add((byte)((msg.Length >> 8) & 0xff));
                 buffer.Add((byte)(msg.Length & 0xff));
-                buffer.Add((byte)0x0E);
+                buffer.Add(0x0E);
                 buffer.AddRange(msg); // Add the message
 
                 byte chksum = 0;
@@ -486,9 +486,7 @@ namespace settingsapp
                 {
                     List<byte> rxbuffer = new List<byte>();
 
-                    int bytereadi = 0;
-
-                    bytereadi = ReadByte();
+                    int bytereadi = ReadByte();
                     if (bytereadi != 0x1B)
                         return null;
 
@@ -620,7 +618,7 @@ namespace settingsapp
                         return -1;
                     // This keeps the reclen data bytes after the four header bytes. For reclen 3,
                     // it takes bytes 0..6 and skips 0..3, leaving bytes 4, 5 and 6.
-                    byte[] recdata = data.Take(reclen + 4).Skip(4).ToArray<byte>();
+                    byte[] recdata = data.Take(reclen + 4).Skip(4).ToArray();
                     int chksum = data[reclen + 4];
                     int calcchksum = 0;
                     // The checksum is the two's complement of the low byte of the sum of every
