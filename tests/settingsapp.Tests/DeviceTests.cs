@@ -140,17 +140,23 @@ namespace settingsapp.Tests
             var info = new ProcessStartInfo("socat", "-u pty,raw,echo=0,wait-slave,link=" + silent + " /dev/null") { UseShellExecute = false };
             using (var socat = Process.Start(info))
             {
-                for (int i = 0; i < 50 && !File.Exists(silent); i++)
-                    System.Threading.Thread.Sleep(100);
+                try
+                {
+                    for (int i = 0; i < 50 && !File.Exists(silent); i++)
+                        System.Threading.Thread.Sleep(100);
 
-                var stk = new STKCommunicator(silent);
-                var initiate = Task.Run(() => stk.Initiate());
-                Assert.True(initiate.Wait(TimeSpan.FromSeconds(30)), "Initiate hangs");
-                Assert.False(initiate.Result);
-                // A failed sync leaves no session behind for the next call to reuse
-                Assert.False(stk.Initiate());
-                if (!socat.HasExited)
-                    socat.Kill();
+                    var stk = new STKCommunicator(silent);
+                    var initiate = Task.Run(() => stk.Initiate());
+                    Assert.True(initiate.Wait(TimeSpan.FromSeconds(30)), "Initiate hangs");
+                    Assert.False(initiate.Result);
+                    // A failed sync leaves no session behind for the next call to reuse
+                    Assert.False(stk.Initiate());
+                }
+                finally
+                {
+                    if (!socat.HasExited)
+                        socat.Kill();
+                }
             }
         }
 
